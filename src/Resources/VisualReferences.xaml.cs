@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace TormeNex.Resources
+{
+    public partial class VisualReferences : ResourceDictionary
+    {
+    }
+}
