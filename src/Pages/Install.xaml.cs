@@ -131,6 +131,19 @@ namespace TormeNex.Pages
         /// </summary>
         public void Run()
         {
+            // One row for each running process of a blocking app. The row takes the process's own
+            // name, which may differ in case from the one searched for.
+            foreach (string name in blockingApps.SelectMany(group => group))
+            {
+                foreach (Process process in Process.GetProcessesByName(name))
+                {
+                    process.EnableRaisingEvents = true;
+                    process.Exited += OnProcessExited;
+                    _monitoredProcesses.Add(process);
+                    AppsThatMustClose.Add(new RunningExe(process.ProcessName));
+                }
+            }
+
             if (Util.ApplicationHelper.IsUpdateMode())
             {
                 StatusTitle = Util.ApplicationHelper.FindResource("Updating");
