@@ -28,6 +28,10 @@ namespace TormeNex.Pages
         {
             InitializeComponent();
             FadeInStoryboard = TryFindResource("FadeInStoryboard") as Storyboard;
+
+            _closeInstallerTimer.Tick += new EventHandler(CloseInstaller_Ticked);
+            // The installer closes itself a minute after the page has shown.
+            _closeInstallerTimer.Interval = TimeSpan.FromMinutes(1);
         }
 
         public void Run()
