@@ -94,7 +94,7 @@ namespace TormeNex.Pages
         {
             if (FadeOutStoryboard != null)
             {
-                IsHitTestVisible = true;
+                IsHitTestVisible = false;
                 FadeOutStoryboard.Begin();
             }
         }
