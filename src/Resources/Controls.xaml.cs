@@ -11,25 +11,25 @@ namespace TormeNex.Resources
         /// </summary>
         public CustomPopupPlacement[] PopupPlacement_LeftEdgeAlignBottom(Size popupSize, Size targetSize, Point offset)
         {
-            CustomPopupPlacement tOne = new CustomPopupPlacement(new Point(-6, (targetSize.Height + 2)), PopupPrimaryAxis.Vertical);
+            CustomPopupPlacement placement = new CustomPopupPlacement(new Point(-6, targetSize.Height + 2), PopupPrimaryAxis.Vertical);
 
-            return new CustomPopupPlacement[] { tOne };
+            return new CustomPopupPlacement[] { placement };
         }
 
         public CustomPopupPlacement[] PopupPlacement_RightEdgeAlignTop(Size popupSize, Size targetSize, Point offset)
         {
             // This aligns the right edges and puts the popup 6 above the target. For example, a
             // 100-wide target with a 40x20 popup gives (60, -26).
-            CustomPopupPlacement tOne = new CustomPopupPlacement(new Point(targetSize.Width - popupSize.Width, -6 - popupSize.Height), PopupPrimaryAxis.Vertical);
+            CustomPopupPlacement placement = new CustomPopupPlacement(new Point(targetSize.Width - popupSize.Width, -6 - popupSize.Height), PopupPrimaryAxis.Vertical);
 
-            return new CustomPopupPlacement[] { tOne };
+            return new CustomPopupPlacement[] { placement };
         }
 
         public CustomPopupPlacement[] PopupPlacement_RightEdgeAlignBottom(Size popupSize, Size targetSize, Point offset)
         {
-            CustomPopupPlacement tOne = new CustomPopupPlacement(new Point(targetSize.Width - popupSize.Width, targetSize.Height + 6), PopupPrimaryAxis.Vertical);
+            CustomPopupPlacement placement = new CustomPopupPlacement(new Point(targetSize.Width - popupSize.Width, targetSize.Height + 6), PopupPrimaryAxis.Vertical);
 
-            return new CustomPopupPlacement[] { tOne };
+            return new CustomPopupPlacement[] { placement };
         }
     }
 }
