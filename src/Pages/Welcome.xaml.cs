@@ -162,9 +162,7 @@ namespace TormeNex.Pages
             using (var file = File.OpenRead(filename))
             {
                 var range = new TextRange(richTextBox.Document.ContentStart, richTextBox.Document.ContentEnd);
-                var ext = Path.GetExtension(filename);
-                var format = DataFormats.Rtf;
-                range.Load(file, format);
+                range.Load(file, DataFormats.Rtf);
             }
 
             return true;
