@@ -213,7 +213,7 @@ namespace TormeNex.Pages
             }
         }
 
-        private void btn_Quit(object sender, RoutedEventArgs e)
+        private void btn_Quit_Click(object sender, RoutedEventArgs e)
         {
             // Exits with code 3.
             System.Environment.Exit((int)ExitCodes.QuitTryLater);
