@@ -83,7 +83,7 @@ namespace TormeNex.Pages
         private void btn_Okay_Click(object sender, RoutedEventArgs e)
         {
             // Leaving the error page ends the process with exit code 0.
-            Environment.Exit(0);
+            Environment.Exit((int)ExitCodes.Success);
         }
     }
 }

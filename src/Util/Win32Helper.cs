@@ -41,7 +41,7 @@ namespace TormeNex.Util
                 case WM_CLOSE:
                     // Ends the process at once with exit code 0, without the normal application
                     // shutdown.
-                    System.Environment.Exit(0);
+                    System.Environment.Exit((int)ExitCodes.Success);
                     break;
                 case WM_FINISH_COPYING:
                     if(instance.InstallDoneCallback != null)
